@@ -1,7 +1,6 @@
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
 
-using Parse;
 using SQLite;
 using System;
 using System.Collections.Generic;
