@@ -63,9 +63,10 @@ namespace IceRecipeBook
 
          // Expects a JSON object with a "list" array of items carrying name, img and url.
          indianrecipes.ListofDishes root = Newtonsoft.Json.JsonConvert.DeserializeObject<indianrecipes.ListofDishes>(s);
+         // Each load replaces the list, so coming back to the page lists each dish once.
+         DISH.Clear();
          foreach (indianrecipes.DishList d in root.list)
          {
-             // Each item is appended, so a second load on the same page adds duplicates to DISH.
              DISH.Add(new DishDataBind(d.name, d.img, d.url));
              DishesList.DataContext = DISH;
          }
@@ -143,8 +144,7 @@ namespace IceRecipeBook
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
-            // Called on every Loaded, so each return to the page requests and appends the list
-            // again.
+            // Called on every Loaded, so each return to the page requests the list again.
             getdishserverping();
         }
 

@@ -98,7 +98,7 @@ namespace Phone
                 case ProgressBar: lines.Add("(loading...)"); break;
                 case Image image:
                     var source = Value(image, "Source", image.Source, context);
-                    if (source != null)
+                    if ($"{source}" != "")
                         lines.Add("(image " + ((source as BitmapImage)?.UriSource ?? source) + ")");
                     break;
                 case ListBox list:
