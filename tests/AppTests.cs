@@ -110,4 +110,36 @@ public class AppTests : IDisposable
         Serve(dishes);
         Assert.Contains("1. (image broken.jpg) Broken Roast\n" + Toast, Run("select MainList 10", "select DishesList 1"));
     }
+
+    [Fact]
+    public void FavouriteButtonSavesTheDishThenRemovesIt()
+    {
+        var screen = Run("select MainList 1", "select DishesList 1", "tap Fav");
+        Assert.Contains("[Fav: Favorite /Assets/AppBar/like.png]\n[message] This Recipe is added to Favourites\n", screen);
+        Assert.EndsWith("[Fav: Remove /Assets/AppBar/cancel.png]\n", screen);
+        Assert.Equal(["Lemon Baked Chicken lemon-baked-chicken http://recipes.example/img/lemon-baked-chicken.jpg"], Favourites());
+
+        screen = Run("select MainList 1", "select DishesList 1", "tap Fav", "back", "back");
+        Assert.Contains("[Fav: Remove /Assets/AppBar/cancel.png]\n[message] This Recipe is removed from Favourites\n", screen);
+        Assert.EndsWith("=== MainPage\nChicken Book\n", screen.Substring(0, screen.LastIndexOf("[SearchInput")));
+        Assert.EndsWith("favelist:\n", screen);
+        Assert.Empty(Favourites());
+    }
+
+    [Fact]
+    public void FavouritesListOpensTheDishAndBackReturnsToTheMainPage()
+    {
+        Run("select MainList 1", "select DishesList 2", "tap Fav");
+        var screen = Run("select favelist 1", "back");
+        Assert.Contains("favelist:\n  1. (image http://recipes.example/img/honey-garlic.jpg) Honey Garlic Baked Chicken\n"
+            + "=== DishDetails\n(image http://recipes.example/img/honey-garlic.jpg)\nHoney Garlic Baked Chicken\n", screen);
+        Assert.EndsWith("=== MainPage\nChicken Book\n", screen.Substring(0, screen.LastIndexOf("[SearchInput")));
+        Assert.EndsWith("favelist:\n  1. (image http://recipes.example/img/honey-garlic.jpg) Honey Garlic Baked Chicken\n", screen);
+    }
+
+    static string[] Favourites()
+    {
+        using var database = new SQLiteConnection("IceCream");
+        return database.QueryScalars<string>("SELECT Name || ' ' || Url || ' ' || Image FROM FaveRecipe").ToArray();
+    }
 }

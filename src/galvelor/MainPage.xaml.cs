@@ -158,8 +158,8 @@ namespace galvelor
 
                 List<FaveRecipe> db = await query.ToListAsync();           
                 List<FaveRecipe> resultQuery = db;
-                // With no favourites DataContext is never set, so the list keeps whatever it
-                // showed before.
+                // Set before the rows are added, so with no favourites left the list shows none.
+                favelist.DataContext = TI;
                 if (resultQuery.Count != 0)
                 {
                     string Image;

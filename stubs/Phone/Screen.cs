@@ -21,7 +21,12 @@ namespace Phone
         // Async void methods and WebClient's downloads report theirs here.
         public override void OperationStarted() => Interlocked.Increment(ref pending);
 
-        public override void OperationCompleted() => Interlocked.Decrement(ref pending);
+        // The empty work wakes the pump, as a download's end may come from another thread after its last work.
+        public override void OperationCompleted()
+        {
+            Interlocked.Decrement(ref pending);
+            Post(_ => { }, null);
+        }
 
         internal void Pump(TimeSpan limit)
         {
