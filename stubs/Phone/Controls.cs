@@ -44,7 +44,7 @@ namespace System.Windows.Controls
         public DataTemplate ItemTemplate { get; set; }
         public event SelectionChangedEventHandler SelectionChanged;
 
-        // Taps the item in place number of those the screen shows.
+        // Taps item N (counted from 1) of those that the screen showed last.
         internal void Select(int number)
         {
             SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object>(), new List<object> { Shown[number - 1] }));

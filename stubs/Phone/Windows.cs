@@ -31,7 +31,7 @@ namespace System.Windows
 
     public enum MessageBoxButton { OK, OKCancel }
 
-    public enum MessageBoxResult { None, OK, Cancel }
+    public enum MessageBoxResult { OK, Cancel }
 
     public static class MessageBox
     {
