@@ -1,10 +1,7 @@
 // The phone stand-in's XAML loader: builds a page's (or the App's) elements from the stand-in's controls and the
 // app's own classes onto the component that loads it.
 using System.Collections;
-using System.Globalization;
 using System.Windows;
-using System.Windows.Media;
-using System.Windows.Media.Imaging;
 using System.Xml.Linq;
 using Microsoft.Phone.Shell;
 
@@ -61,7 +58,8 @@ namespace Phone
             return Activator.CreateInstance(type);
         }
 
-        // Events go to the root's method of that name; bindings are kept for the screen; what the stand-in lacks is passed over.
+        // Events go to the root's method of that name; bindings are kept for the screen; theme resources and what the
+        // stand-in lacks are passed over.
         static void Set(object target, string name, string value, object root)
         {
             var handler = target.GetType().GetEvent(name);
@@ -76,18 +74,7 @@ namespace Phone
             if (value.StartsWith("{Binding"))
                 ((FrameworkElement)target).Bindings[name] = value;
             else if (!value.StartsWith("{StaticResource "))
-                property.SetValue(target, Convert(value, property.PropertyType));
-            else if (Application.Current.Resources.TryGetValue(value.Substring(16).TrimEnd('}'), out var resource))
-                property.SetValue(target, resource);
-        }
-
-        static object Convert(string value, Type type)
-        {
-            if (type == typeof(Uri))
-                return new Uri(value, UriKind.RelativeOrAbsolute);
-            if (type == typeof(ImageSource))
-                return new BitmapImage(new Uri(value, UriKind.RelativeOrAbsolute));
-            return type.IsEnum ? Enum.Parse(type, value) : System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+                property.SetValue(target, property.PropertyType == typeof(Uri) ? new Uri(value, UriKind.RelativeOrAbsolute) : value);
         }
     }
 }
