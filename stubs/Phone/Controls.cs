@@ -51,7 +51,7 @@ namespace System.Windows.Controls
         }
     }
 
-    public enum Orientation { Vertical, Horizontal }
+    public enum Orientation { Vertical }
 
     public delegate void SelectionChangedEventHandler(object sender, SelectionChangedEventArgs e);
 

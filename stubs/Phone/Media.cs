@@ -1,25 +1,18 @@
 // Stand-in for Silverlight's System.Windows.Media on Windows Phone 8: the members the app uses.
 namespace System.Windows.Media
 {
-    public struct Color
-    {
-        public byte A, R, G, B;
-    }
+    public struct Color { }
 
     public static class Colors
     {
-        public static Color Black => new Color { A = 255 };
-        public static Color White => new Color { A = 255, R = 255, G = 255, B = 255 };
+        public static Color Black => new Color();
+        public static Color White => new Color();
     }
 
+    // The screen prints no colours, so the brush keeps none.
     public class SolidColorBrush
     {
-        public SolidColorBrush(Color color)
-        {
-            Color = color;
-        }
-
-        public Color Color { get; }
+        public SolidColorBrush(Color color) { }
     }
 
     public abstract class ImageSource { }
