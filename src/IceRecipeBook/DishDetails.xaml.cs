@@ -53,7 +53,8 @@ namespace IceRecipeBook
         private void OnBackKeyPressed(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // The "fav" query value marks arrival from the favourites list; only then is the back
-            // key sent to the main page, without cancelling the event.
+            // key sent to the main page, cancelling the back navigation.
+            e.Cancel = fav == "fav";
             if (fav == "fav")
                 this.NavigationService.Navigate(new Uri("/MainPage.xaml", UriKind.Relative));
         }
@@ -80,7 +81,7 @@ namespace IceRecipeBook
         {
             WebClient webClient = new WebClient();
             webClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(webClient_DownloadStringCompleted);
-            webClient.DownloadStringAsync(new Uri("http://recipes.example/test/food/index.php?url=" + dishurl));
+            webClient.DownloadStringAsync(new Uri("http://recipes.example/test/food/index.php?url=" + Uri.EscapeDataString(dishurl)));
         }
         public void webClient_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {

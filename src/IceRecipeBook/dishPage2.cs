@@ -37,8 +37,8 @@ namespace IceRecipeBook
             }
             if (NavigationContext.QueryString.TryGetValue("dishId", out idhead))
             {
-                // Used as the q parameter of the web request, so a search term passed as dishId is
-                // sent as is.
+                // Used as the q parameter of the web request, escaped there as a search term may hold
+                // '&' or '#'.
                 dishId = idhead;
             }
 
@@ -51,7 +51,7 @@ namespace IceRecipeBook
         {
             WebClient webClient = new WebClient();
     webClient.DownloadStringCompleted += new DownloadStringCompletedEventHandler(webClient_DownloadStringCompleted);
-    webClient.DownloadStringAsync(new Uri("http://recipes.example/test/food/home.php?q="+dishId));
+    webClient.DownloadStringAsync(new Uri("http://recipes.example/test/food/home.php?q="+Uri.EscapeDataString(dishId)));
         }
  public void webClient_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
  {
@@ -102,14 +102,14 @@ namespace IceRecipeBook
 
         private void DishesList_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Assumes at least one added item; a selection change that only removes items would
-            // throw here.
+            // A selection change that only removes items, as when the list is loaded again, opens nothing.
+            if (e.AddedItems.Count == 0)
+                return;
             DishDataBind d = e.AddedItems[0] as DishDataBind;
             string DishName = d.DishName.ToString();
             string DishURL = d.DishURL.ToString();
-            // Name and URL are concatenated into the query unescaped, so '&' or '#' in them
-            // changes the parsed values.
-            NavigationService.Navigate(new Uri("/DishDetails.xaml?Dishname=" + DishName + "&dishurl=" + DishURL, UriKind.Relative));
+            // Name and URL are escaped, so '&' or '#' in them reach the details page as they are.
+            NavigationService.Navigate(new Uri("/DishDetails.xaml?Dishname=" + Uri.EscapeDataString(DishName) + "&dishurl=" + Uri.EscapeDataString(DishURL), UriKind.Relative));
         }
 
         public class DishDataBind

@@ -197,12 +197,15 @@ namespace galvelor
 
         private void favelist_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            // A selection change that only removes items, as when read1 loads the list again, opens nothing.
+            if (e.AddedItems.Count == 0)
+                return;
             fdatabind d = e.AddedItems[0] as fdatabind;
             string DishName = d.Name.ToString();
             string DishURL = d.URL.ToString();
             string mode = "fav";
             // The extra fav=fav marks that the details page was opened from favourites.
-            NavigationService.Navigate(new Uri("/DishDetails.xaml?Dishname=" + DishName + "&dishurl=" + DishURL + "&fav=" + mode, UriKind.Relative));
+            NavigationService.Navigate(new Uri("/DishDetails.xaml?Dishname=" + Uri.EscapeDataString(DishName) + "&dishurl=" + Uri.EscapeDataString(DishURL) + "&fav=" + mode, UriKind.Relative));
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
@@ -215,9 +218,8 @@ namespace galvelor
         private void SearchSubimt_Click(object sender, RoutedEventArgs e)
         {
             string Sdish=SearchInput.Text.ToString();
-            // The raw search text serves as both the id sent to the service and the heading,
-            // unescaped.
-            NavigationService.Navigate(new Uri("/dishPage2.xaml?dishId=" + Sdish + "&dishName=" + Sdish, UriKind.Relative));
+            // The search text serves as both the id sent to the service and the heading, escaped.
+            NavigationService.Navigate(new Uri("/dishPage2.xaml?dishId=" + Uri.EscapeDataString(Sdish) + "&dishName=" + Uri.EscapeDataString(Sdish), UriKind.Relative));
         }
 
 

@@ -1,5 +1,6 @@
 // Stand-in for Silverlight's controls on Windows Phone 8: the members the app and its XAML use.
 using System.Collections;
+using System.Collections.Specialized;
 
 namespace System.Windows.Controls
 {
@@ -40,14 +41,42 @@ namespace System.Windows.Controls
     public class ListBox : FrameworkElement
     {
         internal List<object> Shown = new List<object>();
+        object selected;
         public IEnumerable ItemsSource { get; set; }
         public DataTemplate ItemTemplate { get; set; }
         public event SelectionChangedEventHandler SelectionChanged;
 
+        // The app's lists bind ItemsSource to their data context: as on the phone, a new one, or a change of its
+        // items, drops the selected item that it no longer holds, raising SelectionChanged with no added item.
+        public new object DataContext
+        {
+            get { return base.DataContext; }
+            set
+            {
+                if (base.DataContext is INotifyCollectionChanged old)
+                    old.CollectionChanged -= ItemsChanged;
+                base.DataContext = value;
+                if (value is INotifyCollectionChanged items)
+                    items.CollectionChanged += ItemsChanged;
+                ItemsChanged(value, null);
+            }
+        }
+
+        void ItemsChanged(object sender, NotifyCollectionChangedEventArgs e)
+        {
+            if (selected == null || ((IEnumerable)base.DataContext).Cast<object>().Contains(selected))
+                return;
+            var removed = selected;
+            selected = null;
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object> { removed }, new List<object>()));
+        }
+
         // Taps item N (counted from 1) of those that the screen showed last.
         internal void Select(int number)
         {
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object>(), new List<object> { Shown[number - 1] }));
+            var removed = selected == null ? new List<object>() : new List<object> { selected };
+            selected = Shown[number - 1];
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, new List<object> { selected }));
         }
     }
 
