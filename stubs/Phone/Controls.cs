@@ -66,17 +66,15 @@ namespace System.Windows.Controls
         {
             if (selected == null || ((IEnumerable)base.DataContext).Cast<object>().Contains(selected))
                 return;
-            var removed = selected;
             selected = null;
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object> { removed }, new List<object>()));
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object>(), new List<object>()));
         }
 
         // Taps item N (counted from 1) of those that the screen showed last.
         internal void Select(int number)
         {
-            var removed = selected == null ? new List<object>() : new List<object> { selected };
             selected = Shown[number - 1];
-            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(removed, new List<object> { selected }));
+            SelectionChanged?.Invoke(this, new SelectionChangedEventArgs(new List<object>(), new List<object> { selected }));
         }
     }
 
