@@ -111,7 +111,7 @@ namespace IceRecipeBook
                 string[] str = ingredients.Split('~');
                 foreach (string line in str)
                 {
-                    string result = Regex.Replace(line.ToString(), @"\s+", " ");
+                    string result = Regex.Replace(line, @"\s+", " ");
                     IN.Add(new ingdatabind(result));
                     // Setting the DataContext on every pass is harmless because IN is the same
                     // collection each time; with no '~' the list holds one row.
@@ -264,8 +264,7 @@ namespace IceRecipeBook
             favData.Url = dishurl;
             favData.Image = imageURL;
 
-            FaveRecipe favData1 = favData;
-            await fadddataBase.InsertAsync(favData1);
+            await fadddataBase.InsertAsync(favData);
         }
 
 
@@ -298,8 +297,7 @@ namespace IceRecipeBook
 .Where(x => x.Name == id)
 .FirstOrDefaultAsync();
 
-            FaveRecipe favData1 = todelete;
-            await fadddataBase.DeleteAsync(favData1);
+            await fadddataBase.DeleteAsync(todelete);
         }
 
         private void dishImage_Loaded(object sender, RoutedEventArgs e)

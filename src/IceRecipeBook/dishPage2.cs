@@ -106,8 +106,8 @@ namespace IceRecipeBook
             if (e.AddedItems.Count == 0)
                 return;
             DishDataBind d = e.AddedItems[0] as DishDataBind;
-            string DishName = d.DishName.ToString();
-            string DishURL = d.DishURL.ToString();
+            string DishName = d.DishName;
+            string DishURL = d.DishURL;
             // Name and URL are escaped, so '&' or '#' in them reach the details page as they are.
             NavigationService.Navigate(new Uri("/DishDetails.xaml?Dishname=" + Uri.EscapeDataString(DishName) + "&dishurl=" + Uri.EscapeDataString(DishURL), UriKind.Relative));
         }

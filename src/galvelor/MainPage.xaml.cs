@@ -138,8 +138,8 @@ namespace galvelor
         {
             // Assumes the event carries an added item; clearing the selection would throw here.
             DataBind d = e.AddedItems[0] as DataBind;
-            string Name = d.Name.ToString();
-            string Id = d.Id.ToString();
+            string Name = d.Name;
+            string Id = d.Id;
             // Name is not escaped, so names with spaces or '&' reach dishPage2 as the URI parser
             // reads them.
             NavigationService.Navigate(new Uri("/dishPage2.xaml?dishId=" + Id + "&dishName=" + Name, UriKind.Relative));
@@ -156,8 +156,7 @@ namespace galvelor
                 ObservableCollection<fdatabind> TI = new ObservableCollection<fdatabind>();
                 var query = fdataBase.Table<FaveRecipe>();
 
-                List<FaveRecipe> db = await query.ToListAsync();           
-                List<FaveRecipe> resultQuery = db;
+                List<FaveRecipe> resultQuery = await query.ToListAsync();           
                 // Set before the rows are added, so with no favourites left the list shows none.
                 favelist.DataContext = TI;
                 if (resultQuery.Count != 0)
@@ -201,8 +200,8 @@ namespace galvelor
             if (e.AddedItems.Count == 0)
                 return;
             fdatabind d = e.AddedItems[0] as fdatabind;
-            string DishName = d.Name.ToString();
-            string DishURL = d.URL.ToString();
+            string DishName = d.Name;
+            string DishURL = d.URL;
             string mode = "fav";
             // The extra fav=fav marks that the details page was opened from favourites.
             NavigationService.Navigate(new Uri("/DishDetails.xaml?Dishname=" + Uri.EscapeDataString(DishName) + "&dishurl=" + Uri.EscapeDataString(DishURL) + "&fav=" + mode, UriKind.Relative));
@@ -217,7 +216,7 @@ namespace galvelor
 
         private void SearchSubimt_Click(object sender, RoutedEventArgs e)
         {
-            string Sdish=SearchInput.Text.ToString();
+            string Sdish=SearchInput.Text;
             // The search text serves as both the id sent to the service and the heading, escaped.
             NavigationService.Navigate(new Uri("/dishPage2.xaml?dishId=" + Uri.EscapeDataString(Sdish) + "&dishName=" + Uri.EscapeDataString(Sdish), UriKind.Relative));
         }
