@@ -149,7 +149,7 @@ namespace galvelor
         /// async void: exceptions after the first await are caught only by the catch below, never
         /// by the caller.
         /// </summary>
-        public async void read1()
+        public async void readfav()
         {
             try
             {
@@ -196,7 +196,7 @@ namespace galvelor
 
         private void favelist_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // A selection change that only removes items, as when read1 loads the list again, opens nothing.
+            // A selection change that only removes items, as when readfav loads the list again, opens nothing.
             if (e.AddedItems.Count == 0)
                 return;
             fdatabind d = e.AddedItems[0] as fdatabind;
@@ -211,7 +211,7 @@ namespace galvelor
         {
             // Runs on each Loaded, so favourites are rebuilt from the database whenever the page
             // shows.
-            read1();
+            readfav();
         }
 
         private void SearchSubimt_Click(object sender, RoutedEventArgs e)
